@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 public static class Example
 {
-    public static GameObject gromm, sylvie, golemSolo, golemMontado, ptracking, introGromm, introSylvie, turret, goal;
+    public static GameObject gromm, sylvie, golemSolo, golemMontado, ptracking, introGromm, introSylvie;
     public static PlayerBasic player;
     public static CameraController cameraController;
     public static DeadController deadController;
@@ -168,14 +168,14 @@ public static class Example
         cameraController.big_golem_ = gromm.transform;
         cameraController.little_golem_ = sylvie.transform;
 
-        turret = new GameObject("Turret");
+        var turret = new GameObject("Turret");
         turret.transform.position = new Vector3(30, 1, 0);
         turret.transform.rotation = Quaternion.Euler(0, -90, 0); // fires along -x, across the golems' path
         var shoot = turret.AddComponent<ShootScript>();
         shoot.cadencia_ = 2;
         shoot.bullet_ = bullet;
 
-        goal = new GameObject("Goal");
+        var goal = new GameObject("Goal");
         goal.transform.position = new Vector3(60, 0, 0);
         Box(goal, new Vector3(0, 2.5f, 0), new Vector3(10, 5, 4), true);
         goal.AddComponent<WinController>();

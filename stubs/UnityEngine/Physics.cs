@@ -109,13 +109,11 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<T> Live<T>() => Engine.loaded.SelectMany(s => s.objects).Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>());
-
         /// <summary>Hits a solid box along the ray, but not one that holds the ray's origin.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
         {
             var d = direction.normalized;
-            return Live<Collider>().Any(c =>
+            return Object.FindObjectsOfType<Collider>().Where(c => !c.isTrigger).Any(c =>
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 float[] o = { origin.x, origin.y, origin.z }, dir = { d.x, d.y, d.z };
@@ -127,7 +125,7 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
-                return !c.isTrigger && near >= 0 && near <= far && near <= maxDistance;
+                return near >= 0 && near <= far && near <= maxDistance;
             });
         }
 
@@ -136,8 +134,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var colliders = Live<Collider>().ToList();
-            foreach (var rb in Live<Rigidbody>())
+            var colliders = Object.FindObjectsOfType<Collider>().ToList();
+            foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
             {
                 rb.velocity = (rb.velocity + (gravity + rb.acceleration) * dt) * Math.Max(0, 1 - rb.drag * dt);
                 rb.acceleration = default;
