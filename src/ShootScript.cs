@@ -23,7 +23,7 @@ public class ShootScript : MonoBehaviour
     {
         // timer_ starts at zero, so the first shot comes after cadencia_ seconds, not at once.
         if(timer_ > cadencia_) {
-            Instantiate(bullet_ , new Vector3(transform.position.x, transform.position.y, transform.position.z), cannon);
+            Instantiate(bullet_ , transform.position, cannon);
             timer_ = 0;
         }
         timer_ += Time.deltaTime;
