@@ -1,4 +1,4 @@
-// One test for each job of shared/JOBS.md, played on the example's own scenes as typed commands,
+// One test for each job the scripts offer, played on the example's own scenes as typed commands,
 // then tests of the rules that the jobs rest on.
 using System.Collections.Generic;
 using System.Linq;
